@@ -320,5 +320,7 @@ public class BallCollisionWithCourt: MonoBehaviour
 	
 	public void resetText()
 	{
+		Score.text = " ";
+		GoalIndicator.text = " ";
 	}
 }

@@ -514,11 +514,17 @@ public class GUI_Manager : MonoBehaviour
 		
 		if(resumeEnable){
 			timeT += Time.deltaTime;
+			if(timeT >= 2f){
+				activateShooting = true;
+				resumeEnable = false;
+			}
 		}
 	}
 	
 	public void share()
 	{
+		string scores = "Best arcade score: " + PlayerPrefs.GetInt("HighScoreArcade") + ", best time-mode score: " + PlayerPrefs.GetInt("HighScoreTime") + ", best streak: " + PlayerPrefs.GetInt("Streak");
+		Application.OpenURL("mailto:?subject=My%20best%20scores&body=" + System.Uri.EscapeDataString(scores));
 	}
 	
 	public void moreapps()

@@ -283,6 +283,7 @@ public class GetMouseAxis : MonoBehaviour {
 
 
     void setCount() {
+        countText.text = count;
     }
     
     void showAxis()

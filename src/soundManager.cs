@@ -98,15 +98,13 @@ public class soundManager : MonoBehaviour {
         missGoal.PlayOneShot(whistle);
     }
 
-    /// <summary>
-    /// missGoal is not muted here, so iwhistlePlay is still heard while muted.
-    /// </summary>
     public void muteAudio() {
         audioKick.mute = true;
         audioCrowd.mute = true;
         whistleSource.mute = true;
         goalSource.mute = true;
         ThemeSource.mute = true;
+        missGoal.mute = true;
         soundOnOff = 0;
         // Saved under "soundOnOff" as 0 for muted and 1 for on.
         PlayerPrefs.SetInt("soundOnOff", 0);
@@ -119,6 +117,7 @@ public class soundManager : MonoBehaviour {
         whistleSource.mute = false;
         goalSource.mute = false;
         ThemeSource.mute = false;
+        missGoal.mute = false;
         soundOnOff = 1;
         PlayerPrefs.SetInt("soundOnOff", 1);
     }

@@ -55,4 +55,27 @@ public class GameTests
         Assert.Contains("Score: 1", screen);
         Assert.Contains("sound: goal", output.ToString());
     }
+
+    [Fact]
+    public void after_resume_shooting_comes_back_once_two_seconds_have_passed()
+    {
+        play("click Arcade", "click pause", "click resume", "wait 2.1");
+        var before = game.ball.position;
+        play("swipe 540 400 540 800 0.2");
+        Assert.NotEqual(before, game.ball.position);
+    }
+
+    [Fact]
+    public void mute_silences_every_source_of_the_sound_manager()
+    {
+        play("click Arcade", "click muteAudioSound");
+        output.GetStringBuilder().Clear();
+        var sound = soundManager.instance;
+        sound.play();
+        sound.goalPlay();
+        sound.whistlePlay();
+        sound.iwhistlePlay();
+        sound.playTheme();
+        Assert.DoesNotContain("sound:", output.ToString());
+    }
 }
