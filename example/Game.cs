@@ -227,10 +227,6 @@ public class Game
         var keeper = box("Goalkeeper", 0, 12, 195, 8, 24, 4, false, "OpponentPlayer");
         var dives = keeper.AddComponent<Dives>();
         (dives.player, dives.ball) = (body(keeper, true), ball);
-        var model = item("KeeperModel", keeper);
-        model.AddComponent<Animator>();
-        model.AddComponent<OpponentMovement>();
-        model.AddComponent<playerLookatball>();
 
         // The wall stands in front of the middle of the goal.
         var wall = item("Wall");
@@ -256,5 +252,12 @@ public class Game
         axis.Score = court.Score = text("Score", gui.goal);
         axis.GoalIndicator = court.GoalIndicator = text("GoalIndicator", gui.goal);
         axis.timeText = text("Clock", gui.time);
+
+        // The keeper's model turns to the ball once it is on its first spot.
+        var model = item("KeeperModel", keeper);
+        model.transform.position = keeper.transform.position;
+        model.AddComponent<Animator>();
+        model.AddComponent<OpponentMovement>();
+        model.AddComponent<playerLookatball>();
     }
 }
