@@ -60,13 +60,12 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width => 1080;
         public static int height => 1920;
     }
 
     public enum KeyCode { Space, Escape, LeftArrow, RightArrow, DownArrow, Keypad1, Keypad2, Keypad4, Keypad6 }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Ended }
 
     public struct Touch
     {

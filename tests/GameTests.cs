@@ -102,10 +102,14 @@ public class GameTests
     public void in_arcade_a_swipe_at_the_goal_scores()
     {
         play("click Arcade");
-        var screen = shoot(25 * side);
+        kick(25 * side, 15);
+        var screen = play("wait 3.5");
+        var message = find("GoalMessage");
+        Assert.True(message.position.y > 900 && message.localScale.x > 1);
         Assert.Contains("GoalMessage", screen);
         Assert.Contains("| Score: 1 |", screen);
         Assert.Contains("sound: goal", said);
+        Assert.DoesNotContain("GoalMessage", play("wait 1"));
     }
 
     [Fact]
@@ -252,6 +256,7 @@ public class GameTests
         Assert.Equal(0, Time.timeScale);
         Assert.StartsWith("PauseButton | Lives: Life 3", play("click resume"));
         Assert.Equal(1, Time.timeScale);
+        play("wait 2");
         miss();
         Assert.StartsWith("PauseButton | Lives: Life 3 | Score: 0", play("click restart"));
         goal();
