@@ -187,6 +187,7 @@ namespace UnityEngine
             set { parentTransform?.children.Remove(this); parentTransform = value; value?.children.Add(this); }
         }
 
+        // Along the world's axes: the keeper, the one object moved this way, is never turned.
         public void Translate(Vector3 translation) => position += translation;
 
         public void LookAt(Transform target)
