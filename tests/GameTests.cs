@@ -276,10 +276,9 @@ public class GameTests
     }
 
     [Fact]
-    public void escape_resumes_closes_the_instructions_pauses_asks_to_quit_and_leaves_the_high_scores()
+    public void escape_resumes_closes_the_instructions_pauses_and_leaves_the_high_scores()
     {
-        Assert.StartsWith("QuitDialog | ball", play("key Escape"));
-        play("click noButton", "click highScore");
+        play("click highScore");
         Assert.StartsWith("MainMenu | ball", play("key Escape"));
         play("click Level01");
         Assert.StartsWith("Pause | ball", play("key Escape"));
