@@ -41,7 +41,7 @@ public class Game
             Engine.press(key, false);
             run(1);
         }
-        else if (w.Length == 2 && w[0] == "wait" && n[0] >= 0) run((int)Math.Round(n[0] / Engine.step));
+        else if (w.Length == 2 && w[0] == "wait" && n[0] >= 0) run((int)Math.Round(n[0] / Engine.frameTime));
         else if (w.Length == 6 && w[0] == "swipe" && !n.Any(float.IsNaN)) swipe(n[0], n[1], n[2], n[3], n[4]);
         else return "unknown: " + line;
         return screen();
@@ -57,7 +57,7 @@ public class Game
     // One finger in a straight line, one sample a frame, from Began to Ended.
     void swipe(float x0, float y0, float x1, float y1, float seconds)
     {
-        int frames = Math.Max(1, (int)Math.Round(seconds / Engine.step));
+        int frames = Math.Max(1, (int)Math.Round(seconds / Engine.frameTime));
         for (int i = 0; i <= frames && !Engine.quit; i++)
         {
             float t = (float)i / frames;

@@ -53,7 +53,6 @@ public class Dives : MonoBehaviour
 			timeT2 += Time.deltaTime;
 			if(timeT2 >= 2.5f)
 			{
-				walkOnce = true;
 				if(player.position.x >= 5)
 				{
 					leftMovement();
@@ -77,6 +76,7 @@ public class Dives : MonoBehaviour
 		if(PositionEnable && diveEnable)
 		{	
 			playerReset = true;
+			walkOnce = true;
 			if((player.position.z - ball.position.z)<=diveDistance)
 				{
 					if(ball.position.x > -50f && ball.position.x < 50f)

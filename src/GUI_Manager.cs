@@ -251,6 +251,7 @@ public class GUI_Manager : MonoBehaviour
 		activateShooting = true;
 		staticPlayers.instance.resetPlayers();
 		BallCollisionWithCourt.instance.continuousgoals = 0;
+		BallCollisionWithCourt.instance.bonusOnce3 = BallCollisionWithCourt.instance.bonusOnce5 = true;
 	}
 	
 	// Call From MainMenu :Level Section  ( Arcade + Time +Practice)

@@ -201,7 +201,9 @@ public class GetMouseAxis : MonoBehaviour {
             {
                 Force_XYZ = new Vector3(Input.touches[0].position.x, Input.touches[0].position.y, Input.touches[0].position.y);
              
-                if (Input.touches[0].phase == TouchPhase.Began)
+                // A touch phase lasts one frame, and a frame may have no physics step: a finger down
+                // starts the swipe even when its Began went by, and a finger gone ends it.
+                if (Input.touches[0].phase != TouchPhase.Ended && !getAxis && axisEnable)
                 {
                     getAxis = true;
                     StartTime = Time.time;
@@ -216,8 +218,9 @@ public class GetMouseAxis : MonoBehaviour {
 						++counter;
 					}
 				}
+            }
 
-                if (Input.touches[0].phase == TouchPhase.Ended)
+                if (getAxis && (Input.touchCount == 0 || Input.touches[0].phase == TouchPhase.Ended))
                 {
                     EndTime = Time.time;
                     getAxis = false;
@@ -231,7 +234,6 @@ public class GetMouseAxis : MonoBehaviour {
                         clearArray();
                     }
                 }
-            }
 
             
             #endregion
@@ -323,6 +325,7 @@ public class GetMouseAxis : MonoBehaviour {
             GoalIndicator.text = " ";
 			timeT = 0;
 			hitOnce = true;
+            axisEnable = true;
             DipED = true;
             SwipeDisable();
             Force_XYZ = Vector3.zero;

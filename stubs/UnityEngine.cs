@@ -277,11 +277,13 @@ namespace UnityEngine
         internal static List<(MonoBehaviour script, string method, float at)> invokes = new List<(MonoBehaviour, string, float)>();
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
         static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-        static double clock;
+        static double clock, physicsClock;
         internal static bool loading;
         public static string levelToLoad;
         public static bool quit;
         public const float step = 0.02f;
+        // A frame's length; when it is shorter than step, some frames have no physics step, as on a fast device.
+        public static float frameTime = step;
         static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
 
         public static IEnumerable<MonoBehaviour> scripts => objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
@@ -289,7 +291,8 @@ namespace UnityEngine
         // A new run: Unity's state as a game starts, with Random seeded the same every time.
         public static void reset()
         {
-            clock = 0;
+            clock = physicsClock = 0;
+            frameTime = step;
             Time.time = 0;
             Time.timeScale = 1;
             PlayerPrefs.values.Clear();
@@ -320,7 +323,7 @@ namespace UnityEngine
 
         public static void frame()
         {
-            Time.deltaTime = step * Time.timeScale;
+            Time.deltaTime = frameTime * Time.timeScale;
             clock += Time.deltaTime;
             Time.time = (float)clock;
             var all = scripts;
@@ -329,11 +332,13 @@ namespace UnityEngine
                 s.started = true;
                 call(s, "Start");
             }
-            if (Time.timeScale > 0)
+            for (; physicsClock + step <= clock + 1e-6; physicsClock += step)
             {
+                Time.deltaTime = step;
                 each(all, "FixedUpdate");
-                physics(Time.deltaTime);
+                physics(step);
             }
+            Time.deltaTime = frameTime * Time.timeScale;
             each(all, "Update");
             foreach (var i in invokes.Where(i => i.at <= Time.time).ToList())
             {

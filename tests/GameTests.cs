@@ -96,6 +96,17 @@ public class GameTests
         play("swipe 540 400 540 3000 5");
         Assert.NotEqual(spot, game.ball.position);
         Assert.Equal(1, count(said, "sound: kick"));
+        // A swipe while the ball flies leaves the shot as it was.
+        play("wait 4.1");
+        kick(25 * side, 15);
+        play("wait 2", "swipe 540 400 900 800 0.2");
+        Assert.Contains("GoalMessage", play("wait 1"));
+        // At 100 frames a second, the swipe's Began and Ended fall on frames with no physics step.
+        play("wait 1");
+        Engine.frameTime = 0.01f;
+        spot = game.ball.position;
+        play("swipe 540 400 540 800 0.2", "wait 0.1");
+        Assert.NotEqual(spot, game.ball.position);
     }
 
     [Fact]
