@@ -151,9 +151,7 @@ public class GetMouseAxis : MonoBehaviour {
 
         // Curl compares x travel in the first quarter of the swipe with the rest. For example, a =
         // 20 and b = 80 give (80 - 20) / 1.5 = 40 before the clamp.
-        int i = counter / 4;
-
-        if (i < counter)
+        if (counter / 4 < counter)
         {
             
             float a = SwipeAxis[counter / 4].x - SwipeAxis[0].x;
