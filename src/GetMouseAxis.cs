@@ -208,7 +208,7 @@ public class GetMouseAxis : MonoBehaviour {
                 }
                 if (getAxis == true) {
 					// The buffer holds 200 samples, and later samples in a long swipe are dropped.
-					if (counter < 200) {
+					if (counter < SwipeAxis.Length) {
 
 					    Force_XYZ = new Vector3(Input.mousePosition.x,Input.mousePosition.y,Input.mousePosition.y);
 
